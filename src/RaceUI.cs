@@ -38,7 +38,7 @@ public class RaceUI : MonoBehaviour {
 	/// </summary>
 	IEnumerator UpdateNOS() {
 		yield return new WaitForSeconds(0.05f);
-		if (raceManager.currentGameState == RaceManager.GAMESTATE.INGAME) {
+		if (raceManager.currentGameState == RaceManager.GameState.RUNNING) {
 			if (isNOSOn) {
 				nosValue -= 0.01f;
 				if (nosValue <= 0.0f) {
