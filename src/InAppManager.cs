@@ -199,7 +199,8 @@ public class InAppManager : MonoBehaviour, IStoreListener {
 	
 	
 	/// <summary>
-	/// Each known ID is only logged and no coins are granted here; returning Complete for every
+	/// Each coin pack adds its coins to the user and saves them; the other known IDs are only
+	/// logged. Returning Complete for every
 	/// product, unknown ones included, tells the store that the purchase has been fully handled and
 	/// need not be reported again.
 	/// </summary>
@@ -207,14 +208,20 @@ public class InAppManager : MonoBehaviour, IStoreListener {
 		// A consumable product has been purchased by this user.
 		if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumable_15000_Coins, StringComparison.Ordinal)) {
 			Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+			GAME.instance.user.coins += 15000;
+			GAME.instance.SaveUser();
 		}
 		// A consumable product has been purchased by this user.
 		else if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumable_45000_Coins, StringComparison.Ordinal)) {
 			Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+			GAME.instance.user.coins += 45000;
+			GAME.instance.SaveUser();
 		}
 		// A consumable product has been purchased by this user.
 		else if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumable_95000_Coins, StringComparison.Ordinal)) {
 			Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+			GAME.instance.user.coins += 95000;
+			GAME.instance.SaveUser();
 		}
 		// Or ... a non-consumable product has been purchased by this user.
 		else if (String.Equals(args.purchasedProduct.definition.id, kProductIDNonConsumable, StringComparison.Ordinal)) {
