@@ -138,9 +138,11 @@ public class RaceManager : MonoBehaviour
         controller.engineTorque = carEngineTorque;
         controller.brakeTorque = carBrakeTorque;
         controller.orgSteerAngle = carSteeringAngle;
-        // This is a single field, so it holds the nitro value of whichever car was configured most
-        // recently.
-        currentNitroPower = carNitroPower;
+        // NOS() boosts only the player's car, so only the player's car sets its power.
+        if (car.carType == Car.UserType.PLAYER)
+        {
+            currentNitroPower = carNitroPower;
+        }
 
         // Called after the torque and speed values are set, so the curve is built from them.
         controller.TorqueCurve();
