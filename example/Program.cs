@@ -105,7 +105,14 @@ namespace Example
             }
             foreach (int w in waypoints)
             {
-                cars[car].GetComponent<RaceCarScript>().OnTriggerEnter(GameObject.Find("Waypoint " + w).GetComponent<Collider>());
+                try
+                {
+                    cars[car].GetComponent<RaceCarScript>().OnTriggerEnter(GameObject.Find("Waypoint " + w).GetComponent<Collider>());
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError(e);
+                }
             }
             return null;
         }
