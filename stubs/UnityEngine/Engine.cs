@@ -38,14 +38,12 @@ namespace UnityEngine
         /// <summary>
         /// Registers an asset under its Resources path. Objects built for it are never live.
         /// </summary>
-        public static T RegisterAsset<T>(string path, Func<T> build) where T : Object
+        public static void RegisterAsset(string path, Func<Object> build)
         {
             buildingAsset = true;
             try
             {
-                T asset = build();
-                assets[path] = asset;
-                return asset;
+                assets[path] = build();
             }
             finally
             {
@@ -119,6 +117,7 @@ namespace UnityEngine
         public static void RunFrame(float seconds)
         {
             SceneManager.LoadPending();
+            live.RemoveAll(c => c.destroyed);
             frame++;
             Time.deltaTime = seconds * Time.timeScale;
             time += Time.deltaTime;
