@@ -18,8 +18,6 @@ namespace UnityEngine
             public string name;
             public IEnumerator body;
             public double resumeAt;
-            public bool waitsForSeconds;
-            public bool endOfFrame;
             public int frame;
             public bool done;
         }
@@ -142,8 +140,8 @@ namespace UnityEngine
             }
             foreach (Routine r in routines.ToList())
             {
-                bool due = r.frame < frame && (!r.waitsForSeconds || (Time.timeScale > 0 && time + 1e-6 >= r.resumeAt));
-                if (Alive(r) && !r.endOfFrame && due)
+                bool due = r.frame < frame && (!(r.body.Current is WaitForSeconds) || (Time.timeScale > 0 && time + 1e-6 >= r.resumeAt));
+                if (Alive(r) && !(r.body.Current is WaitForEndOfFrame) && due)
                 {
                     Step(r);
                 }
@@ -161,7 +159,7 @@ namespace UnityEngine
             }
             foreach (Routine r in routines.ToList())
             {
-                if (Alive(r) && r.endOfFrame)
+                if (Alive(r) && r.body.Current is WaitForEndOfFrame)
                 {
                     Step(r);
                 }
@@ -209,8 +207,6 @@ namespace UnityEngine
                 return;
             }
             r.frame = frame;
-            r.endOfFrame = r.body.Current is WaitForEndOfFrame;
-            r.waitsForSeconds = r.body.Current is WaitForSeconds;
             if (r.body.Current is WaitForSeconds wait)
             {
                 r.resumeAt = time + wait.seconds;
