@@ -57,8 +57,8 @@ public class UI_AvatarSelection : MonoBehaviour {
                 GAME.instance.user.currentAvatarId = sAvatar.id;
                 GAME.instance.SaveAvatars();
                 
-                // Coins are taken after SaveAvatars has already run.
                 GAME.instance.user.coins -= sAvatar.avatarPrice;
+                GAME.instance.SaveUser();
 
                 GameObject gPanel = UIManager.instance.GetPanel(UIManager.PANELNAME.PANEL_TOP);
                 gPanel.GetComponent<UI_TopBar>().UpdateUserDetails();

@@ -80,9 +80,10 @@ public class UI_CarSelection : MonoBehaviour {
 		Car car = GIGarage.myCar;
 
 		// The purchase goes through only when coins cover the full price, and the coins are
-		// deducted before UnlockCar runs.
+		// deducted and saved before UnlockCar runs.
 		if (GAME.instance.user.coins >= car.carPrice) {
 			GAME.instance.user.coins -= car.carPrice;
+			GAME.instance.SaveUser();
 			Debug.Log("Unlocking Car "+car.carName);
 			GAME.instance.UnlockCar(car);
 			UpdateCarDetails();

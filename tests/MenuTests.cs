@@ -31,11 +31,13 @@ namespace Tests
         public void ProgressComesBackOnTheNextStart()
         {
             Begin(("UR_Coins", 10000));
-            Run("tap Button_Race", "tap Button_NextCar", "tap Button_BuyCar", "tap Button_Back", "tap Button_Avatars", "tap 2", "tap Button_Close",
-                "tap Button_Video", "tap Button_Sound", "tap Button_Race", "tap Button_Race");
+            Run("tap Button_Race", "tap Button_NextCar", "tap Button_BuyCar");
+            Restart();
+            Shows("Text_Coins: 5,000");
+            Run("tap Button_Avatars", "tap 2", "tap Button_Close", "tap Button_Sound", "tap Button_Race", "tap Button_Race");
             GAME.instance.UnlockLevel(1);
             Restart();
-            Shows("Text_Coins: 3,100");
+            Shows("Text_Coins: 3,000");
             Shows("Image_Avatar Avatars/2");
             Shows("[Button_Sound] Sprites/SoundOff");
             Assert.Equal(new[] { 0, 1 }, User.carsOwned.Select(c => c.id));
