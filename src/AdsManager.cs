@@ -53,7 +53,7 @@ public class AdsManager : MonoBehaviour
     public void RequestInterstitial()
     {
         
-        string adUnitId = AndroidAdmobInterstitialID;
+        string adUnitId = Application.platform == RuntimePlatform.IPhonePlayer ? iOSAdmobInterstitialID : AndroidAdmobInterstitialID;
 
         //Create interstitial instance
         interstitial = new InterstitialAd(adUnitId);
@@ -86,13 +86,16 @@ public class AdsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call creates a new top banner and keeps only the latest reference. HideAdmobBanner
-    /// throws if this was never called.
+    /// Each call destroys the previous banner and creates a new top one. HideAdmobBanner throws if
+    /// this was never called.
     /// </summary>
     public void ShowAdmobBanner()
     {
-        
-        string adUnitId = AndroidAdmobBannerID;
+        if (bannerView != null)
+        {
+            bannerView.Destroy();
+        }
+        string adUnitId = Application.platform == RuntimePlatform.IPhonePlayer ? iOSAdmobBannerID : AndroidAdmobBannerID;
 
         //Create banner instance
         bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Top);
@@ -111,18 +114,23 @@ public class AdsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The 100 coins are added and saved right after Show is called. Then the top bar is refreshed
-    /// to display them.
+    /// The 100 coins are added and saved only when the video was watched to the end. Then the top
+    /// bar is refreshed to display them.
     /// </summary>
     public void ShowUnityVideoAd()
     {
         if (Advertisement.IsReady())
         {
-            Advertisement.Show();
-            GAME.instance.user.coins += 100;
-            GAME.instance.SaveUser();
-            GameObject topPanel = UIManager.instance.GetPanel(UIManager.PANELNAME.PANEL_TOP);
-            topPanel.GetComponent<UI_TopBar>().UpdateUserDetails();
+            Advertisement.Show(new ShowOptions { resultCallback = result =>
+            {
+                if (result == ShowResult.Finished)
+                {
+                    GAME.instance.user.coins += 100;
+                    GAME.instance.SaveUser();
+                    GameObject topPanel = UIManager.instance.GetPanel(UIManager.PANELNAME.PANEL_TOP);
+                    topPanel.GetComponent<UI_TopBar>().UpdateUserDetails();
+                }
+            } });
 
         }
         else

@@ -268,6 +268,9 @@ namespace Tests
         public void RewardedVideoAddsAHundredCoins()
         {
             Begin();
+            UnityEngine.Advertisements.Advertisement.SkipNextForTest();
+            Run("tap Button_Video");
+            Shows("Text_Coins: 2,500");
             Run("tap Button_Video");
             Shows("Text_Coins: 2,600");
             Assert.Contains("rewarded video", Log);
@@ -282,8 +285,9 @@ namespace Tests
             Run("tap Button_Race");
             Assert.Contains("Ad: interstitial", Log);
             AdsManager.instance.ShowAdmobBanner();
+            AdsManager.instance.ShowAdmobBanner();
             AdsManager.instance.HideAdmobBanner();
-            Assert.Matches("banner .* shown at Top(.|\n)*banner .* hidden", Log);
+            Assert.Matches("banner .* shown at Top(.|\n)*banner .* destroyed(.|\n)*banner .* shown at Top(.|\n)*banner .* hidden", Log);
         }
     }
 }

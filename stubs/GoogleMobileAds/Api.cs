@@ -66,5 +66,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request) => Debug.Log("Ad: banner " + adUnitId + " shown at " + position);
 
         public void Hide() => Debug.Log("Ad: banner " + adUnitId + " hidden");
+
+        public void Destroy() => Debug.Log("Ad: banner " + adUnitId + " destroyed");
     }
 }

@@ -82,7 +82,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Destroys every object and forgets scenes, assets, PlayerPrefs, time, input and the store's
-        /// test switch.
+        /// and the ads' test switches.
         /// </summary>
         public static void Reset()
         {
@@ -110,6 +110,7 @@ namespace UnityEngine
             Input.keyUp = Input.pendingKeyUp = null;
             AudioListener.pause = false;
             Purchasing.UnityPurchasing.paysForTest = false;
+            Advertisements.Advertisement.skipsNext = false;
         }
 
         public static void RunFrame(float seconds)
