@@ -46,10 +46,13 @@ public class RaceUI : MonoBehaviour {
 				}
 			} else {
 				nosValue += 0.001f;
+				if (nosValue > 1.0f) {
+					nosValue = 1.0f;
+				}
 			}
 			
-			// The fill is only written while the value is within 0 to 1, but the value itself is
-			// never clamped and can keep climbing above 1.
+			// The refill stops at 1, but the drain can take the value just below 0, so the fill is
+			// only written while the value is within 0 to 1.
 			if (nosValue <= 1.0f && nosValue >= 0.0f) {
 				imageNOS.fillAmount = nosValue;
 			}

@@ -133,6 +133,8 @@ namespace Tests
             Hides("Image_NOS");
             Run("wait 1");
             Shows("Image_NOS fill=0.02");
+            Run("wait 80", "tap Button_NOS", "wait 7");
+            Shows("[Button_NOS]");
         }
 
         [Fact]
