@@ -30,8 +30,8 @@ public class AutoScreenshot : MonoBehaviour
             yield return 0;
 
             byte[] bytes = texture.EncodeToPNG();
-            Debug.Log("Took Screenshot at /Users/teltator/Desktop/Screenshot" + Time.deltaTime + ".png");
-            File.WriteAllBytes("/Users/teltator/Desktop/UR/Screenshot" + Time.deltaTime + ".png", bytes);
+            Debug.Log("Took Screenshot at /Users/teltator/Desktop/Screenshot" + Time.frameCount + ".png");
+            File.WriteAllBytes("/Users/teltator/Desktop/UR/Screenshot" + Time.frameCount + ".png", bytes);
             UnityEngine.Object.DestroyObject(texture);
 
             // Restarts itself, so a capture happens every timeFactor seconds.

@@ -296,7 +296,7 @@ namespace Tests
         [Fact]
         public void AutoScreenshotWritesAPngEveryTimeFactorSecondsAboveTwo()
         {
-            const string folder = "/Users/teltator/Desktop/UR", file = folder + "/Screenshot0.02.png";
+            const string folder = "/Users/teltator/Desktop/UR";
             string created = null;
             for (string d = folder; !Directory.Exists(d); d = Path.GetDirectoryName(d))
             {
@@ -308,20 +308,19 @@ namespace Tests
                 Begin();
                 new GameObject("Screenshots").AddComponent<AutoScreenshot>().timeFactor = 3;
                 Run("wait 3.1");
-                Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(file).Take(4));
-                File.Delete(file);
+                Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(Directory.GetFiles(folder).Single()).Take(4));
                 Run("wait 3");
-                Assert.True(File.Exists(file));
-                File.Delete(file);
+                Assert.Equal(2, Directory.GetFiles(folder).Length);
+                System.Array.ForEach(Directory.GetFiles(folder), File.Delete);
 
                 Begin();
                 new GameObject("Screenshots").AddComponent<AutoScreenshot>().timeFactor = 2;
                 Run("wait 5");
-                Assert.False(File.Exists(file));
+                Assert.Empty(Directory.GetFiles(folder));
             }
             finally
             {
-                File.Delete(file);
+                System.Array.ForEach(Directory.GetFiles(folder), File.Delete);
                 if (created != null)
                 {
                     Directory.Delete(created, true);

@@ -14,6 +14,8 @@ namespace UnityEngine
         public static float timeScale = 1;
 
         public static float deltaTime { get; internal set; }
+
+        public static int frameCount => Engine.frame;
     }
 
     public static class Screen
