@@ -303,24 +303,26 @@ namespace Tests
                 created = d;
             }
             Directory.CreateDirectory(folder);
+            string[] before = Directory.GetFiles(folder);
+            string[] Screenshots() => Directory.GetFiles(folder).Except(before).ToArray();
             try
             {
                 Begin();
                 new GameObject("Screenshots").AddComponent<AutoScreenshot>().timeFactor = 3;
                 Run("wait 3.1");
-                Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(Directory.GetFiles(folder).Single()).Take(4));
+                Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(Screenshots().Single()).Take(4));
                 Run("wait 3");
-                Assert.Equal(2, Directory.GetFiles(folder).Length);
-                System.Array.ForEach(Directory.GetFiles(folder), File.Delete);
+                Assert.Equal(2, Screenshots().Length);
+                System.Array.ForEach(Screenshots(), File.Delete);
 
                 Begin();
                 new GameObject("Screenshots").AddComponent<AutoScreenshot>().timeFactor = 2;
                 Run("wait 5");
-                Assert.Empty(Directory.GetFiles(folder));
+                Assert.Empty(Screenshots());
             }
             finally
             {
-                System.Array.ForEach(Directory.GetFiles(folder), File.Delete);
+                System.Array.ForEach(Screenshots(), File.Delete);
                 if (created != null)
                 {
                     Directory.Delete(created, true);
