@@ -48,7 +48,7 @@ public class GAME : MonoBehaviour
         user.coins = PlayerPrefs.GetInt("UR_Coins", 2500);
         user.currentLevelId = PlayerPrefs.GetInt("UR_Level",0);
 
-        user.isSoundEnabled = PlayerPrefs.GetInt("UR_SoundEnabled", 1) > 0 ? true : false;
+        user.isSoundEnabled = PlayerPrefs.GetInt("UR_SoundEnabled", 1) > 0;
         
         // Saved lists end with a comma. For example, "0,3," splits into "0", "3" and "". The empty
         // tail is skipped below.
@@ -126,7 +126,7 @@ public class GAME : MonoBehaviour
 
         // Reads the stored value back, so the flag matches PlayerPrefs. Pausing the AudioListener
         // mutes all audio.
-        user.isSoundEnabled = PlayerPrefs.GetInt("UR_SoundEnabled", 1) > 0 ? true : false;
+        user.isSoundEnabled = PlayerPrefs.GetInt("UR_SoundEnabled", 1) > 0;
 
         if (user.isSoundEnabled)
         {
@@ -145,14 +145,14 @@ public class GAME : MonoBehaviour
     /// </summary>
     public void SaveCars()
     {
-        string temp = string.Empty;
+        string carIds = string.Empty;
 
         foreach (Car car in user.carsOwned)
         {
-            temp += car.id + ",";
+            carIds += car.id + ",";
         }
-        Debug.Log("Cars owned by the user are " + temp);
-        PlayerPrefs.SetString("UR_CarsOwned",temp);
+        Debug.Log("Cars owned by the user are " + carIds);
+        PlayerPrefs.SetString("UR_CarsOwned",carIds);
         PlayerPrefs.SetInt("UR_Car", user.currentCarId);
     }
 
@@ -166,14 +166,14 @@ public class GAME : MonoBehaviour
 
     public void SaveAvatars()
     {
-        string temp = string.Empty;
+        string avatarIds = string.Empty;
 
         foreach (UserAvatar avatar in user.avatarsOwned)
         {
-            temp += avatar.id + ",";
+            avatarIds += avatar.id + ",";
         }
-        Debug.Log("Avatars owned by the user are " + temp);
-        PlayerPrefs.SetString("UR_AvatarsOwned", temp);
+        Debug.Log("Avatars owned by the user are " + avatarIds);
+        PlayerPrefs.SetString("UR_AvatarsOwned", avatarIds);
         PlayerPrefs.SetInt("UR_Avatar", user.currentAvatarId);
 
         Debug.Log("Current Avatar id of user is " + user.currentAvatarId);
@@ -193,8 +193,8 @@ public class GAME : MonoBehaviour
     public void UnlockAvatar(UserAvatar thisAvatar)
     {
 
-        int carID = thisAvatar.id;
-        user.avatarsOwned.Add(GameData.instance.GetAvatarById(carID));
+        int avatarID = thisAvatar.id;
+        user.avatarsOwned.Add(GameData.instance.GetAvatarById(avatarID));
         SaveAvatars();
     }
 
