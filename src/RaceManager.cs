@@ -100,8 +100,8 @@ public class RaceManager : MonoBehaviour
         trackNumber = PlayerPrefs.GetInt("UR_TrackNumber", 0);
         difficulty = PlayerPrefs.GetInt("UR_Difficulty", 0);
 
-        Level mlevel = GameData.instance.levels[levelID];
-        totalOpponentCars = mlevel.opponentCars;
+        Level level = GameData.instance.levels[levelID];
+        totalOpponentCars = level.opponentCars;
     }
 
     /// <summary>
@@ -342,11 +342,10 @@ public class RaceManager : MonoBehaviour
             // Cars are created unable to drive. EnableAllCars releases them.
             aiCarObject.GetComponent<RCC_CarControllerV3>().canControl = false;
 
-            Vector3 pos = GetStartingPosition();
-            aiCarObject.transform.position = pos;
+            aiCarObject.transform.position = GetStartingPosition();
 
             aiCarObject.AddComponent<RCC_AICarController>();
-            aiCarObject.gameObject.SetActive(true);
+            aiCarObject.SetActive(true);
 
 
             // A clone is used so that each opponent keeps its own lap and waypoint state even when
@@ -356,15 +355,15 @@ public class RaceManager : MonoBehaviour
             instantiatedCarObject.carType = Car.UserType.AI;
             instantiatedCarObject.thisCarObject = aiCarObject;
 
-            aiCarObject.gameObject.AddComponent<RaceCarScript>();
+            aiCarObject.AddComponent<RaceCarScript>();
 
-            aiCarObject.gameObject.GetComponent<RaceCarScript>().thisCar = instantiatedCarObject;
+            aiCarObject.GetComponent<RaceCarScript>().thisCar = instantiatedCarObject;
 
             // Each car is turned to face the first waypoint so that it starts pointing along the
             // track.
             aiCarObject.transform.LookAt(GameObject.Find("Waypoint 0").transform);
 
-            CreateTarget(aiCarObject.gameObject, false);
+            CreateTarget(aiCarObject, false);
 
             raceCars.Add(instantiatedCarObject);
 
@@ -395,8 +394,7 @@ public class RaceManager : MonoBehaviour
         GameObject currentCarObject = Instantiate(Resources.Load("Cars/" + currentCar.id)) as GameObject;
 
 
-        Vector3 pos = GetStartingPosition();
-        currentCarObject.transform.position = pos;
+        currentCarObject.transform.position = GetStartingPosition();
 
         playerCarObject = currentCarObject.transform;
         playerCarObject.gameObject.SetActive(true);
@@ -510,7 +508,7 @@ public class RaceManager : MonoBehaviour
     {
         int index = UnityEngine.Random.Range(0, startPositions.Count);
 
-        Vector3 position = new Vector3(startPositions[index].transform.position.x, startPositions[index].transform.position.y, startPositions[index].transform.position.z);
+        Vector3 position = startPositions[index].position;
 
         startPositions.RemoveAt(index);
 
@@ -635,14 +633,8 @@ public class RaceManager : MonoBehaviour
     /// </summary>
     public void SetDefaultCamera()
     {
-        float distance = 0;
-        float height = 0;
-
-        distance = 2.6f;
-        height = 1.09f;
-
-        rccCamera.TPSDistance = distance;
-        rccCamera.TPSHeight = height;
+        rccCamera.TPSDistance = 2.6f;
+        rccCamera.TPSHeight = 1.09f;
     }
 
     int halfX, halfY;
