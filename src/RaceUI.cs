@@ -85,7 +85,7 @@ public class RaceUI : MonoBehaviour {
 		TimeSpan ts = TimeSpan.FromSeconds(timer);
 		// Minutes wrap at 60, so a 3725 s race shows as 02:05.
 		timerFormatted = String.Format("{0:D2}:{1:D2}", ts.Minutes, ts.Seconds);
-		textTimer.text = timerFormatted.ToString();
+		textTimer.text = timerFormatted;
 		
 
 		
@@ -99,12 +99,12 @@ public class RaceUI : MonoBehaviour {
 	/// </summary>
 	IEnumerator SwitchLights() {
 		yield return new WaitForSeconds(1.0f);
-		if (i >  2) {
+		if (currentLight >  2) {
 			startLights.SetActive(false);
 			raceManager.EnableAllCars();			
 		} else {
-			lights[i].SetActive(true);
-			i ++;
+			lights[currentLight].SetActive(true);
+			currentLight ++;
 			
 			StartCoroutine("SwitchLights");
 			
@@ -159,8 +159,7 @@ public class RaceUI : MonoBehaviour {
 	private string GetTimeString(int t) {
 		TimeSpan ts = new TimeSpan(0, 0, t);
 
-		string stext = string.Format("{0}:{1:00}", (int)ts.TotalMinutes, ts.Seconds);
-		return stext;
+		return string.Format("{0}:{1:00}", (int)ts.TotalMinutes, ts.Seconds);
 	}
 	
 	public void ChangeCamera() {
@@ -237,7 +236,7 @@ public class RaceUI : MonoBehaviour {
 	public GameObject[] cameras;
 	public GameObject startLights;
 	public GameObject[] lights;
-	int i =0;
+	int currentLight =0;
 	float nosValue = 0.0f;
 	string timerFormatted = string.Empty;
 }
