@@ -9,7 +9,7 @@ public class RaceLoader: MonoBehaviour {
 
     void Awake()
     {
-        GameObject gRace = (GameObject) Instantiate(Resources.Load<GameObject>("Misc/Race") as GameObject);
-        gRace.SetActive(true);
+        GameObject race = (GameObject) Instantiate(Resources.Load<GameObject>("Misc/Race"));
+        race.SetActive(true);
     }
 }

@@ -68,17 +68,13 @@ public class UIManager : MonoBehaviour {
 	/// Throws if the stack is empty or the top panel's name is not a PANELNAME value.
 	/// </summary>
 	public PANELNAME GetCurrentPanel() {
-		string sName = panelStack.Peek().name;
-		PANELNAME pag = (PANELNAME) Enum.Parse(typeof(PANELNAME), sName);
-		return pag;
+		return (PANELNAME) Enum.Parse(typeof(PANELNAME), panelStack.Peek().name);
 	}
 	
 	public GameObject GetPanel(PANELNAME panel) {
-		GameObject gPanel = panels.Find(delegate(GameObject p) {
+		return panels.Find(delegate(GameObject p) {
 			return p.name == panel.ToString();
 		});
-
-		return gPanel;
 	}
 	
 	/// <summary>
