@@ -22,7 +22,7 @@ public class UI_AvatarSelection : MonoBehaviour {
         RefreshAvatars();
     }
 
-    public void SelectAvatar(GameObject id) {
+    public void SelectAvatar(GameObject avatarItem) {
         // Transform.Find returns null for a missing child, so reading .gameObject throws before
         // the null check is reached.
         GameObject oldSelectedAvatarObject = itemAvatar.transform.parent.Find(GAME.instance.user.currentAvatarId.ToString()).gameObject;
@@ -30,10 +30,10 @@ public class UI_AvatarSelection : MonoBehaviour {
             oldSelectedAvatarObject.transform.Find("Image_Status").gameObject.SetActive(false);
         }
 
-        int iid = int.Parse(id.name);
+        int avatarId = int.Parse(avatarItem.name);
 
         UserAvatar sAvatar = GAME.instance.user.avatarsOwned.Find(delegate (UserAvatar p) {
-            return p.id == iid;
+            return p.id == avatarId;
         });
         
         // An owned avatar is selected at once and saved; an unowned one is bought only if the user
@@ -47,7 +47,7 @@ public class UI_AvatarSelection : MonoBehaviour {
         } else {
 
             sAvatar = GameData.instance.avatars.Find(delegate (UserAvatar p) {
-                return p.id == iid;
+                return p.id == avatarId;
             });
 
             // Throws if the id is not in GameData. When coins are short, nothing happens and
