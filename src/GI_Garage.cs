@@ -11,24 +11,24 @@ public class GI_Garage : MonoBehaviour {
 	public GameObject cameraStill3D;
 	
 	void Start () {
-		foreach(Car icar in GameData.instance.cars){ 
+		foreach(Car car in GameData.instance.cars){ 
 				// Each car prefab is loaded by its id, so Find() later looks the chassis up by
 				// that id as its name.
-				GameObject _temp = Instantiate(Resources.Load("Cars/"+icar.id), carsParent.transform, false) as GameObject;
-				GameObject _car = _temp.GetComponent<RCC_CarControllerV3>().chassis;
+				GameObject carInstance = Instantiate(Resources.Load("Cars/"+car.id), carsParent.transform, false) as GameObject;
+				GameObject chassis = carInstance.GetComponent<RCC_CarControllerV3>().chassis;
 
 				// The chassis is reparented before its prefab root is destroyed, so only the
 				// chassis survives.
-				_car.transform.parent = carsParent.transform;
-				_car.transform.localPosition = new Vector3(0f, 0.5f, 0f);
-				_car.name = _temp.name.Replace("(Clone)", string.Empty);				
+				chassis.transform.parent = carsParent.transform;
+				chassis.transform.localPosition = new Vector3(0f, 0.5f, 0f);
+				chassis.name = carInstance.name.Replace("(Clone)", string.Empty);				
 				// The chassis component is removed so the garage shows a static model.
-				Destroy(_car.GetComponent<RCC_Chassis>());
-				_car.SetActive(true);
+				Destroy(chassis.GetComponent<RCC_Chassis>());
+				chassis.SetActive(true);
 				// Unused cars stay active and are parked far off at (700, 700, 700), out of view,
 				// instead of being disabled.
-				SetActiveFalse(_car);
-				Destroy(_temp);
+				SetActiveFalse(chassis);
+				Destroy(carInstance);
 		}
 		currentCarObject = ShowCurrentCar();
 		SetActiveTrue(currentCarObject);
@@ -49,9 +49,9 @@ public class GI_Garage : MonoBehaviour {
 			myCar = GameData.instance.GetCarById(GAME.instance.user.currentCarId);
 			
 			if(carsParent.transform.Find(myCar.id.ToString()) != null){
-				GameObject _car = carsParent.transform.Find(myCar.id.ToString()).gameObject;
-				currentCarObject = _car;
-				return _car;
+				GameObject car = carsParent.transform.Find(myCar.id.ToString()).gameObject;
+				currentCarObject = car;
+				return car;
 			}else{ return null; }
 		}else{ return null; }	
 	}
