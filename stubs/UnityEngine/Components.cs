@@ -1,7 +1,6 @@
 // Stand-in for Unity's audio, physics, texture and sprite types (AudioListener, AudioClip,
 // AudioSource, Rigidbody, ForceMode, Collider, Gizmos, Texture2D, TextureFormat, Sprite). No audio
 // output, no physics simulation, no rendering. It is not Unity.
-using System;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
@@ -105,15 +104,10 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Copies the area from the screen, which the stand-in leaves black.
+        /// The stand-in's screen is black, as a new texture's pixels already are: nothing to copy.
         /// </summary>
         public void ReadPixels(Rect source, int destX, int destY)
         {
-            for (int y = 0; y < (int)source.height && destY + y < height; y++)
-            {
-                int from = ((destY + y) * width + destX) * 3;
-                Array.Clear(pixels, from, Math.Min((int)source.width, width - destX) * 3);
-            }
         }
 
         public void Apply()
